@@ -1,0 +1,38 @@
+namespace AutoStarter
+{
+    #region Using Directives
+
+    using System;
+    using System.Diagnostics;
+    using System.IO;
+
+    #endregion
+
+    internal class Program
+    {
+        #region Methods
+
+        private static void Main(string[] args)
+        {
+            var p = new ProcessStartInfo();
+            var asm = new AutoStartManager();
+            string path = asm.GetAutoStartPath();
+            if (path != null)
+            {
+                var dirs = path.Split('\\');
+                string dir = string.Join(@"\", dirs, 0, dirs.Length - 1);
+                Directory.SetCurrentDirectory(dir);
+                p.FileName = "EyeRIS.exe";
+                try
+                {
+                    Process.Start(p);
+                }
+                catch (Exception)
+                {
+                }
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,172 @@
+using System;
+using VisualTouch.Tracking;
+using System.Windows.Forms;
+using System.Drawing;
+using VisualTouch.Video;
+using CNX.VideoDev;
+
+namespace Utils.Calibration
+{
+    public class DisturbanceChecker
+    {
+        BlobList Blobs;
+        AbstractTrackingEngine Engine;
+        string ErrorText;
+        int CheckDelay;
+        VideoDevice CurrentDevice;
+        bool ChangeSettings;
+
+        InfraredSensitivity.Level InitialLevel;
+
+        public DisturbanceChecker(AbstractTrackingEngine engine, VideoDevice dev, bool changesettings, InfraredSensitivity.Level initial)
+            : this(engine, LangSource.Get("AmbientLightDisDet"), dev, changesettings, initial) { }
+        public DisturbanceChecker(AbstractTrackingEngine engine, string errorText, VideoDevice dev, bool changesettings, InfraredSensitivity.Level initial)
+            : this(engine, 20, errorText, dev, changesettings, initial) { }
+        public bool IgnoreEnabled=true ;
+        public DisturbanceChecker(AbstractTrackingEngine engine, int checkDelay, string errorText, VideoDevice dev, bool changeSettings, InfraredSensitivity.Level initial)
+        {
+            InitialLevel = initial;
+            ChangeSettings = changeSettings;
+            Engine = engine;
+            CheckDelay = checkDelay;
+            ErrorText = errorText;
+            engine.NewBlobs += new TrackingHandler(engine_NewBlobs);
+            CurrentDevice = dev;
+        }
+
+        public bool Ignored
+        {
+            get;
+            set;
+        }
+
+        private void engine_NewBlobs(object sender, VisualTouch.Tracking.TrackingEventArgs args)
+        {
+            Blobs = args.Blobs;
+
+        }
+
+        public bool run()
+        {
+            InfraredSensitivity.Level level = InfraredSensitivity.Level.HIGH;
+            return run(ref level);
+        }
+
+        public bool run(ref InfraredSensitivity.Level newSens)
+        {
+            return run(ref newSens, null);
+        }
+
+        public bool run(ref InfraredSensitivity.Level newSens, Transform trans)
+        {
+            LoadingBar lb = new LoadingBar();
+            lb.Show();
+            while (Blobs == null || lb == null)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+
+            try
+            {
+                for (int i = 0; i < 100; i++)
+                {
+                    int someValue = Blobs.Count;
+                    if (trans != null)
+                    {
+                        for (int j = 0; j < Blobs.Count; j++)
+                        {
+                            Blob bb = Blobs.get(j);
+                            PointF point = new PointF(bb.FCenterX, bb.FCenterY);
+
+                            PointF p = trans.TransformPoint(point);
+                            if (!(p.X < 0 || p.X > Screen.PrimaryScreen.Bounds.Width || p.Y < 0 || p.Y > Screen.PrimaryScreen.Bounds.Height))
+                            {
+                                continue;
+                            }
+                            someValue--;
+                        }
+                    }
+
+                    if (i > 10 && someValue > 0)
+                    {
+
+                        if (newSens == InfraredSensitivity.Level.SENSITIVE)
+                        {
+                            if (ChangeSettings)
+                            {
+                                SetSettings(InfraredSensitivity.Level.NORMAL);
+                            }
+                            newSens = InfraredSensitivity.Level.NORMAL;
+                            System.Threading.Thread.Sleep(300);
+
+                        }
+                        else if (i > 50 && someValue > 0)
+                        {
+                            if (newSens == InfraredSensitivity.Level.NORMAL)
+                            {
+                                if (ChangeSettings)
+                                {
+                                    SetSettings(InfraredSensitivity.Level.HIGH);
+                                }
+                                newSens = InfraredSensitivity.Level.HIGH;
+
+                            }
+                            else if (i > 80)
+                            {
+                                lb.Dispose();
+                                MessageBoxButtons buttons = MessageBoxButtons.AbortRetryIgnore;
+                                if (!IgnoreEnabled)
+                                {
+                                    buttons = MessageBoxButtons.RetryCancel;
+                                }
+                                DialogResult dr = MessageBox.Show(ErrorText, LangSource.Get("LightDisturbance"), buttons, MessageBoxIcon.Warning);
+                                if (dr == DialogResult.Abort || dr == DialogResult.Cancel)
+                                {
+                                    SetSettings(InitialLevel);
+                                    newSens = InitialLevel;
+                                    Engine.NewBlobs -= new TrackingHandler(engine_NewBlobs);
+                                    return false;
+                                }
+                                else if (dr == DialogResult.Retry)
+                                {
+                                    SetSettings(InitialLevel);
+                                    newSens = InitialLevel;
+                                    return run();
+                                }
+                                else if (dr == DialogResult.Ignore)
+                                {
+                                    Ignored = true;
+                                    return true;
+                                }
+                            }
+                        }
+                    }
+                    lb.Progress = i;
+                    System.Threading.Thread.Sleep(CheckDelay);
+                }
+                lb.Progress = 100;
+                lb.Invalidate();
+                lb.Refresh();
+                Engine.NewBlobs -= new TrackingHandler(engine_NewBlobs);
+                lb.Close();
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+
+        }
+
+        private void SetSettings(InfraredSensitivity.Level lev)
+        {
+
+            if (lev != InfraredSensitivity.Level.CUSTOM)
+            {
+                int[] current = InfraredSensitivity.GetValues(lev);
+                Engine.Threshold = (float)current[7] / 100.0f;
+                InfraredSensitivity.SetValues(CurrentDevice, current);
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Drawing.Imaging;
+
+namespace  VisualTouch.Tracking
+{
+    public class  LensCorrection
+    {
+        public LensCorrection()
+        { 
+        
+        }
+    }
+}

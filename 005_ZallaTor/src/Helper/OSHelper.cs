@@ -1,0 +1,11 @@
+namespace VisualTouch.Helper
+{
+	public enum OS
+	{
+		Windows,
+		Linux,
+		OSX,
+		Unknown
+	};
+	
+}

@@ -1,0 +1,4 @@
+namespace VisualTouch.Tracking
+{
+	public delegate void RawTrackingHandler (object sender, RawTrackingEventArgs args);
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace VisualTouch.Tracking
+{
+    public class TrackingEventArgs : EventArgs
+    {
+
+        public BlobList Blobs
+        {
+            get;
+            set;
+        }
+    }
+}
