@@ -98,9 +98,10 @@ namespace VisualTouch.Video
 			
 			}
 		
-			blob.FinishTracking(MaxHistoryPoints);
+			BlobList filtered = blob.FinishTracking(MaxHistoryPoints);
 			
 			base.OnNewBlob(Blobs);
+			base.OnFilteredBlob(filtered);
 			if (IsRawDataRequested)
 			{
 				base.OnRawData(rawData);

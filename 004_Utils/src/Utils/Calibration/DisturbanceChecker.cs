@@ -76,7 +76,7 @@ namespace Utils.Calibration
                         for (int j = 0; j < Blobs.Count; j++)
                         {
                             Blob bb = Blobs.get(j);
-                            PointF point = new PointF(bb.FCenterX, bb.FCenterY);
+                            PointF point = new PointF((float)bb.FCenterX, (float)bb.FCenterY);
 
                             PointF p = trans.TransformPoint(point);
                             if (!(p.X < 0 || p.X > Screen.PrimaryScreen.Bounds.Width || p.Y < 0 || p.Y > Screen.PrimaryScreen.Bounds.Height))

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using VisualTouch.Tracking;
 using VisualTouch.Video;
-using CNX.VideoDev.Enums;
 
 namespace Utils.Calibration
 {

@@ -1,0 +1,157 @@
+using System;
+using System.IO;
+using System.Drawing;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using CNX.VideoDev;
+using Utils.Calibration;
+using Utils.Settings;
+using VisualTouch.Tracking;
+using VisualTouch.Tracking.SaveFile;
+using VisualTouch.Video;
+using Xunit;
+
+namespace Tests
+{
+    public class UtilsJobsTests
+    {
+        [Fact]
+        public void SettingsFilesComeBackAsTheyWereWritten()
+        {
+            string file = Path.GetTempFileName();
+            var settings = new TrackingEngineSettings { Threshold = 0.42f, MinBlobSize = 7, Exposure = 3 };
+            ObjectXMLWriter.write(settings, file, typeof(TrackingEngineSettings));
+            var read = (TrackingEngineSettings)ObjectXMLReader.read(file, typeof(TrackingEngineSettings));
+            Assert.Equal(0.42f, read.Threshold);
+            Assert.Equal(7, read.MinBlobSize);
+            Assert.Equal(3, read.Exposure);
+
+            ObjectXMLWriter.write(new Format(640, 480, 30, 16), file, typeof(Format));
+            Assert.True(new Format(640, 480, 30, 16).Equals((Format)ObjectXMLReader.read(file, typeof(Format))));
+            File.Delete(file);
+
+            Assert.ThrowsAny<Exception>(() => ObjectXMLReader.read(file, typeof(Format)));
+        }
+
+        /// <summary>Clicks the button of the first message box that shows, on the UI thread.</summary>
+        public static System.Windows.Forms.Timer Answer(string button, Action<string> seen)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    Button b = f.Controls.OfType<Button>().FirstOrDefault(x => x.Text.Replace("&", "") == button);
+                    if (b != null)
+                    {
+                        timer.Stop();
+                        seen(f.Text);
+                        b.PerformClick();
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        [Fact]
+        public void AmbientLightCheckPassesInTheDarkAndWarnsOfASpot()
+        {
+            AbstractTrackingEngine engine = Camera.Engine;
+            VideoDevice dev = Camera.Device;
+            Camera.Pen();
+            Assert.True(new DisturbanceChecker(engine, dev, true, InfraredSensitivity.Level.Medium).run());
+
+            Camera.Pen("320 240");
+            string warning = null;
+            using (Answer("Ignore", t => warning = t))
+            {
+                var checker = new DisturbanceChecker(engine, dev, true, InfraredSensitivity.Level.Medium);
+                InfraredSensitivity.Level level = InfraredSensitivity.Level.Medium;
+                Assert.True(checker.run(ref level));
+                Assert.True(checker.Ignored);
+                Assert.Equal(InfraredSensitivity.Level.HIGH, level);
+            }
+            Assert.Equal("Light disturbance", warning);
+            Assert.Equal(8, dev.GetPropertyValue(CNX.VideoDev.Enums.PropertyValue.Exposure, CNX.VideoDev.Enums.PropertyType.Current));
+            Camera.Pen();
+        }
+
+        private class Positioning : LiveFeedPositioning
+        {
+            public Positioning(AbstractTrackingEngine engine) : base(engine) { }
+
+            public void Drag(int x0, int y0, int x1, int y1)
+            {
+                Rectangle work = Screen.PrimaryScreen.WorkingArea;
+                int ox = work.Width / 2 - 320, oy = Math.Max(40, work.Height / 2 - 240 - 30);
+                OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, ox + x0, oy + y0, 0));
+                OnMouseMove(new MouseEventArgs(MouseButtons.Left, 1, ox + x1, oy + y1, 0));
+                OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, ox + x1, oy + y1, 0));
+            }
+        }
+
+        [Fact]
+        public void LiveFeedPositioningExcludesWhatLiesOutsideTheDrawnRectangle()
+        {
+            AbstractTrackingEngine engine = Camera.Engine;
+            Camera.Pen("200 150");
+            using (var positioning = new Positioning(engine))
+            {
+                positioning.Show();
+                for (int i = 0; i < 10; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+                positioning.Drag(100, 100, 300, 250);
+                ((Button)positioning.Controls.Find("okBtn", true)[0]).PerformClick();
+                Assert.False(positioning.HasCancelled);
+            }
+            try
+            {
+                Assert.Equal(1, engine.SubstractionPoints[50 * 640 + 50]);
+                Assert.Equal(1, engine.SubstractionPoints[150 * 640 + 400]);
+                Assert.Equal(0, engine.SubstractionPoints[150 * 640 + 200]);
+            }
+            finally
+            {
+                engine.SubstractionPoints = null;
+                Camera.Pen();
+            }
+        }
+
+        [Fact]
+        public void BlobSizeFilterLearnsThePenAndReportsLargerSpots()
+        {
+            AbstractTrackingEngine engine = Camera.Engine;
+            Camera.Pen("100 100", "200 100", "300 100", "400 100", "500 100");
+            var filter = new BlobSizeFilter(Camera.Device, engine, false);
+            try
+            {
+                for (int i = 0; i < 50 && filter.IsRealTimeSampling; i++)
+                    Thread.Sleep(100);
+                Assert.False(filter.IsRealTimeSampling);
+                Assert.InRange(filter.Min, 5, 20);
+                Assert.InRange(filter.Max, 30, 60);
+                Assert.Equal(filter.Max, engine.MaxBlobSize);
+
+                var detected = new ManualResetEvent(false);
+                filter.DisturbanceDetected += (s, a) => detected.Set();
+                Camera.Pen("100 100");
+                Assert.False(detected.WaitOne(1500));
+                // two spots side by side make one spot too large for a pen
+                Camera.Pen("100 100", "104 100");
+                Assert.True(detected.WaitOne(5000));
+            }
+            finally
+            {
+                engine.MinBlobSize = 5;
+                engine.MaxBlobSize = 2000;
+                Camera.Pen();
+            }
+        }
+    }
+}
