@@ -34,28 +34,6 @@ namespace Tests
             Assert.ThrowsAny<Exception>(() => ObjectXMLReader.read(file, typeof(Format)));
         }
 
-        /// <summary>Clicks the button of the first message box that shows, on the UI thread.</summary>
-        public static System.Windows.Forms.Timer Answer(string button, Action<string> seen)
-        {
-            var timer = new System.Windows.Forms.Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                {
-                    Button b = f.Controls.OfType<Button>().FirstOrDefault(x => x.Text.Replace("&", "") == button);
-                    if (b != null)
-                    {
-                        timer.Stop();
-                        seen(f.Text);
-                        b.PerformClick();
-                        return;
-                    }
-                }
-            };
-            timer.Start();
-            return timer;
-        }
-
         [Fact]
         public void AmbientLightCheckPassesInTheDarkAndWarnsOfASpot()
         {
@@ -65,16 +43,15 @@ namespace Tests
             Assert.True(new DisturbanceChecker(engine, dev, true, InfraredSensitivity.Level.Medium).run());
 
             Camera.Pen("320 240");
-            string warning = null;
-            using (Answer("Ignore", t => warning = t))
+            using (var dialogs = new Dialogs("Ignore"))
             {
                 var checker = new DisturbanceChecker(engine, dev, true, InfraredSensitivity.Level.Medium);
                 InfraredSensitivity.Level level = InfraredSensitivity.Level.Medium;
                 Assert.True(checker.run(ref level));
                 Assert.True(checker.Ignored);
                 Assert.Equal(InfraredSensitivity.Level.HIGH, level);
+                Assert.StartsWith("Light disturbance: Ambient light disturbance detected!", Assert.Single(dialogs.Seen));
             }
-            Assert.Equal("Light disturbance", warning);
             Assert.Equal(8, dev.GetPropertyValue(CNX.VideoDev.Enums.PropertyValue.Exposure, CNX.VideoDev.Enums.PropertyType.Current));
             Camera.Pen();
         }
