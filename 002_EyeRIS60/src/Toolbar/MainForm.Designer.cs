@@ -14,7 +14,6 @@ namespace EyeRIS.Toolbar
     using RegisterManager;
     using AutoStarter;
     using Utils.WinAPI;
-    using EyeRIS.LangSource;
 
     partial class MainForm
     {
@@ -398,12 +397,13 @@ namespace EyeRIS.Toolbar
             this.exitToolStripMenuItem.Name = "exitToolStripMenuItem";
             this.exitToolStripMenuItem.Size = new System.Drawing.Size(37, 57);
             this.exitToolStripMenuItem.Text = "Exit";
+            this.exitToolStripMenuItem.Click += new System.EventHandler(this.exitToolStripMenuItem1_Click);
             // 
             // MainForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(190, 61);
+            this.ClientSize = new System.Drawing.Size(244, 61);
             this.Controls.Add(this.menu);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.Icon = new Icon(Assembly.GetEntryAssembly().GetManifestResourceStream("EyeRIS.Resources.Solvenex.ico"));

@@ -10,17 +10,14 @@ using System.Threading;
 using System.Windows.Forms;
 using AutoStarter;
 using CNX.VideoDev;
-using EyeRIS.LangSource;
 using EyeRIS.MouseRightClickStrategies;
 using EyeRIS.Settings;
 using EyeRIS.Settings.SaveFile;
 using EyeRIS.Toolbar;
-using Intelli.Settings;
 using Interop.TUIO;
 using log4net;
 using RegisterManager;
 using Utils.Calibration;
-using Utils.Helper;
 using Utils.Settings;
 using Utils.WinAPI;
 using VisualTouch.Helper;
@@ -212,6 +209,38 @@ namespace EyeRIS.Toolbar
         public void LoadCalibration()
         {
             LoadCalibration(string.Empty);
+        }
+
+        /// <summary>
+        /// Loads a calibration file (empty: the last calibration) and starts the cursor
+        /// </summary>
+        public void LoadCalibration(string file)
+        {
+            try
+            {
+                if (string.IsNullOrEmpty(file))
+                    file = Settings.LastCalibration;
+
+                var transform = (Transform) ObjectReader.read(file);
+                transform.VideoWidth = Engine.VideoFormatWidth;
+                transform.VideoHeight = Engine.VideoFormatHeight;
+                CurrentBlobTransform = transform;
+
+                if (Settings.IsSubstraction)
+                {
+                    var srcpoints = CurrentBlobTransform.CreateSrcPointsWithOffset(1.35f);
+                    if (srcpoints != null)
+                        new BackgroundSubstractionFilter(Engine).SubstractCalibration(srcpoints);
+                }
+
+                SetCalibrated(true);
+                SetActive(true);
+            }
+            catch (Exception x)
+            {
+                log.Debug(x.Message);
+                log.Debug(x.StackTrace);
+            }
         }
 
         /// <summary>
@@ -596,7 +625,7 @@ namespace EyeRIS.Toolbar
                 wineapp = "mono ";
             }
 
-            wbsuite.FileName = wineapp+"IntelliSpace.exe";
+            wbsuite.FileName = "IntelliSpace.exe";
            
             try
             {

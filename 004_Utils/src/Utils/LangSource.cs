@@ -1,4 +1,4 @@
-namespace Utils
+namespace Utils.Calibration
 {
     #region Using Directives
 

@@ -2,16 +2,12 @@ using System;
 using System.Collections.Generic;
 using VisualTouch.Tracking;
 using Utils;
-using VisualTouch.Tracking.Filters;
 using Utils.Calibration;
 using System.Drawing;
 using VisualTouch.Video;
-using VisualTouch.Processors;
-using VisualTouch.Imaging;
 using EyeRIS.MouseRightClickStrategies;
 using Utils.Mouse.MouseButtonStates;
 using EyeRIS.Settings.SaveFile;
-using VisualTouch.Mouse;
 using Utils.Settings;
 
 namespace EyeRIS

@@ -5,7 +5,6 @@ namespace EyeRIS.Toolbar
     using System;
     using System.Reflection;
     using System.Windows.Forms;
-    using ResourceLanguage;
 
     #endregion
 

@@ -79,7 +79,7 @@ namespace EyeRIS.Toolbar
           string[] s = d.FileName.Split('\\');
           if (!Directory.Exists(folder))
             Directory.CreateDirectory(folder);
-          File.Copy(d.FileName, Directory.GetCurrentDirectory() + "\\" + folder + "\\" + s[s.Length - 1]);
+          File.Copy(d.FileName, Path.Combine(folder, Path.GetFileName(d.FileName)));
         }
       }
       catch (Exception)
