@@ -196,6 +196,11 @@ namespace EyeRIS.Toolbar
 
         void Engine_DeviceDisconnected(object sender, EventArgs e)
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new EventHandler(Engine_DeviceDisconnected), sender, e);
+                return;
+            }
             if(!IsBalloonOpen)
             {
                 IsBalloonOpen = true;
