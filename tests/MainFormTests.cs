@@ -215,7 +215,10 @@ namespace Tests
                 var server = new Interop.TUIO.FlashServer(Main.Engine, transform);
                 Camera.Pen((int)camera[4].X + " " + (int)camera[4].Y);
                 var from = new System.Net.IPEndPoint(System.Net.IPAddress.Any, 0);
-                string bundle = System.Text.Encoding.ASCII.GetString(client.Receive(ref from));
+                // the frames before the pen's have no cursor
+                string bundle = "";
+                for (int i = 0; i < 30 && !bundle.Contains("set"); i++)
+                    bundle = System.Text.Encoding.ASCII.GetString(client.Receive(ref from));
                 server.KillServer();
                 Camera.Pen();
                 Assert.StartsWith("#bundle", bundle);
