@@ -623,12 +623,6 @@ namespace EyeRIS.Toolbar
             ProcessStartInfo wbsuite = new ProcessStartInfo();
 
             var dir = Directory.GetCurrentDirectory();
-            var wineapp = "";
-
-            if(OSHelper.GetCurrentOS() != OS.Unknown)
-            {
-                wineapp = "mono ";
-            }
 
             wbsuite.FileName = "IntelliSpace.exe";
            
