@@ -58,7 +58,23 @@ namespace Tests
 
         private class Positioning : LiveFeedPositioning
         {
+            public bool Painted;
+            public bool InvalidatedOffUIThread;
+
             public Positioning(AbstractTrackingEngine engine) : base(engine) { }
+
+            protected override void OnPaint(PaintEventArgs e)
+            {
+                base.OnPaint(e);
+                Painted = true;
+            }
+
+            protected override void OnInvalidated(InvalidateEventArgs e)
+            {
+                // Mono's Windows Forms is not thread-safe: the capture thread must not repaint the form
+                InvalidatedOffUIThread |= InvokeRequired;
+                base.OnInvalidated(e);
+            }
 
             public void Drag(int x0, int y0, int x1, int y1)
             {
@@ -76,16 +92,27 @@ namespace Tests
             AbstractTrackingEngine engine = Camera.Engine;
             Camera.Pen("200 150");
             using (var positioning = new Positioning(engine))
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
             {
-                positioning.Show();
-                for (int i = 0; i < 10; i++)
+                Button okBtn = (Button)positioning.Controls.Find("okBtn", true)[0];
+                bool okBtnPainted = false;
+                okBtn.Paint += (s, e) => okBtnPainted = true;
+                int ticks = 0;
+                // driven from the form's own modal loop, as the program shows it
+                timer.Tick += (s, e) =>
                 {
-                    Application.DoEvents();
-                    Thread.Sleep(50);
-                }
-                positioning.Drag(100, 100, 300, 250);
-                ((Button)positioning.Controls.Find("okBtn", true)[0]).PerformClick();
+                    // while frames keep coming, the panels must paint too
+                    if (!(positioning.Painted && okBtnPainted) && ++ticks < 100)
+                        return;
+                    timer.Stop();
+                    positioning.Drag(100, 100, 300, 250);
+                    okBtn.PerformClick();
+                };
+                timer.Start();
+                positioning.ShowDialog();
+                Assert.True(okBtnPainted);
                 Assert.False(positioning.HasCancelled);
+                Assert.False(positioning.InvalidatedOffUIThread);
             }
             try
             {

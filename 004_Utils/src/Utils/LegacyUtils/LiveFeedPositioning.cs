@@ -52,6 +52,8 @@ namespace Utils.Calibration
         public bool HasCancelled = true;
 
         private int[] BackupVals;
+
+        private bool IsRepaintPending;
         #endregion
 
         #region Constructor
@@ -114,6 +116,7 @@ namespace Utils.Calibration
 
         private void Application_Idle(object sender, EventArgs e)
         {
+            IsRepaintPending = false;
         }
 
         private void LiveFeedPositioning_FormClosed(object sender, FormClosedEventArgs e)
@@ -232,7 +235,13 @@ namespace Utils.Calibration
         {
             this.bitmap = args.Bitmap;
 
-            this.Invalidate();
+            //Repaint on the UI thread, once it is idle again: frames that come meanwhile
+            //are skipped, else the form is always invalid and Mono never paints its panels
+            if (this.IsHandleCreated && !IsRepaintPending)
+            {
+                IsRepaintPending = true;
+                this.BeginInvoke(new MethodInvoker(this.Invalidate));
+            }
         }
 
         protected override void OnPaint(PaintEventArgs e)
