@@ -17,7 +17,6 @@ namespace Tests
                     foreach (Rectangle r in spots)
                         if (r.Contains(x, y))
                             tracker.AddBlobPixel(x, y);
-            tracker.AddBlobPixel(0, 99);
             tracker.FinishTracking(1);
             return tracked;
         }

@@ -93,6 +93,7 @@ namespace VisualTouch.Video
 		public override void Dispose()
 		{
 			CloseInterfaces();
+			base.Dispose();
 		}
 
 		~DirectShowTrackingEngine()
@@ -158,7 +159,7 @@ namespace VisualTouch.Video
 			}
 			catch
 			{
-				throw new Exception();
+				throw;
 			}
 			finally
 			{
@@ -221,7 +222,7 @@ namespace VisualTouch.Video
 			}
 			catch
 			{
-				throw new Exception();
+				throw;
 			}
 			finally
 			{

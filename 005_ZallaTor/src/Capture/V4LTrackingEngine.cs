@@ -112,6 +112,7 @@ namespace VisualTouch.Video
 		public override void Dispose()
 		{
 			this.Alive = false;
+			base.Dispose();
 		}
 	}
 }

@@ -154,7 +154,6 @@ namespace VisualTouch.Tracking
                         endY = -1;
                         maxLineWidth = 0;
                         size = 0;
-                        i = 0; // restart from beginning
                     }
 
                     lineList.RemoveAt(i);
@@ -166,7 +165,7 @@ namespace VisualTouch.Tracking
 
                     else
                     {
-                        i = 0;
+                        i = 0; // restart from beginning
                     }
 
                 }

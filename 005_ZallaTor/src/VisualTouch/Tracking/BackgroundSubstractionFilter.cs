@@ -47,6 +47,7 @@ namespace VisualTouch.Tracking
                     {
                         if (bmp[i] == 1)
                         {
+                            SubstractionBitmap[i] = 1;
                             try
                             {
                                 for (int j = 1; j < dilateSize; j++)
@@ -86,6 +87,8 @@ namespace VisualTouch.Tracking
 
             Loading = new VisualLibrary.Tracking.LoadingBar();
             Loading.Show();
+            IsFinished = false;
+            SubstractionBitmap = new Byte[Engine.VideoFormatHeight * Engine.VideoFormatWidth];
             Engine.SubstractionPoints = null;
             Engine.RawData+=new RawTrackingHandler(Engine_RawData);    
             if (timeintervall > 0)

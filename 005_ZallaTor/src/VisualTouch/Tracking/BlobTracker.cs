@@ -39,8 +39,8 @@ namespace VisualTouch.Tracking
             if ((max != -1) && (min != -1))
             {
 
-                max = this.x;
-                bl = new BlobLine(min, max, this.y, id);
+                max = this.bx;
+                bl = new BlobLine(min, max, this.by, id);
                 blc.add(bl);
                 bl = null;
             }

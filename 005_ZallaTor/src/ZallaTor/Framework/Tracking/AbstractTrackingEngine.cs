@@ -385,6 +385,7 @@ namespace VisualTouch.Tracking
         public virtual void Dispose()
         {
             IsChecking = false;
+            isAlive = false;
         }
 
 #endregion

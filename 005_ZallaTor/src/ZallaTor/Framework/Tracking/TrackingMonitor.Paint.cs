@@ -57,6 +57,8 @@ namespace VisualTouch.Tracking
             if (mask != PaintedMask)
             {
                 PaintedMask = mask;
+                if (MaskImage != null)
+                    MaskImage.Dispose();
                 MaskImage = CreateMaskImage(mask);
             }
             if (MaskImage != null)

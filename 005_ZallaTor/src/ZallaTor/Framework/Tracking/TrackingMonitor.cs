@@ -93,7 +93,7 @@ namespace VisualTouch.Tracking
 
         void TrackingMonitor_MouseUp(object sender, MouseEventArgs e)
         {
-            if ((SubsPoints.Count > SelectedPointIndex) && SelectedPointIndex > 0)
+            if ((SubsPoints.Count > SelectedPointIndex) && SelectedPointIndex >= 0)
             {
                 // Exceed monitor bounds
                 if (e.Location.X < 5 || e.Location.Y < 5 || e.Location.X > ScaleWidth + 17 || e.Location.Y > ScaleHeight+17)
