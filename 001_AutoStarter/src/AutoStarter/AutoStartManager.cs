@@ -65,7 +65,7 @@ namespace AutoStarter
                 {
                     try
                     {
-                        key.SetValue(this.AppName, Directory.GetCurrentDirectory() + "\\AutoStarter.exe");
+                        key.SetValue(this.AppName, Application.StartupPath + "\\AutoStarter.exe");
                     }
                     catch (Exception)
                     {
