@@ -61,6 +61,19 @@ namespace Tests
             Assert.Equal(transform.TransformPoint(new PointF(320, 240)), read.TransformPoint(new PointF(320, 240)));
             Assert.Equal(4, read.Areas.Count);
 
+            // a four-point transform is written with its corners and computed anew when read
+            var quad = new BlobTransform(640, 480, 5, 2000);
+            quad.setTransform(new double[] { 100, 80, 540, 60, 580, 420, 60, 440 });
+            ObjectWriter.write(quad, file);
+            var readQuad = (BlobTransform)ObjectReader.read(file);
+            File.Delete(file);
+            Assert.Equal(quad.TransformPoint(new PointF(320, 240)), readQuad.TransformPoint(new PointF(320, 240)));
+
+            // switched off, the calibration no longer follows resolution changes
+            transform.UseResolutionNotifier = false;
+            Assert.False(transform.UseResolutionNotifier);
+            Assert.False(ResolutionChangeNotifier.Instance.IsAttached(transform));
+
             double[] spread = transform.CreateSrcPointsWithOffset(1.35f);
             var centre = new PointF((camera[0].X + camera[2].X + camera[6].X + camera[8].X) / 4, (camera[0].Y + camera[2].Y + camera[6].Y + camera[8].Y) / 4);
             PointF[] corners = { camera[0], camera[2], camera[8], camera[6] };
@@ -113,6 +126,13 @@ namespace Tests
             Assert.True(cell.Contains(new PointF(50, 42)));
             Assert.False(cell.Contains(new PointF(30, 5)));
             Assert.False(cell.Contains(new PointF(55, 25)));
+            Assert.Equal(new[] { 0.0, 0.0 }, cell.Remap(new double[] { 10, 10 }), new Tolerance());
+
+            // moved to another screen cell, then back to the cell it was made with
+            cell.DstPol = new SimplePolygon(new PointF(200, 0), new PointF(300, 0), new PointF(200, 100), new PointF(300, 100));
+            cell.CalcPT();
+            Assert.Equal(new[] { 200.0, 0.0 }, cell.Remap(new double[] { 10, 10 }), new Tolerance());
+            cell.CalcOrignalPT();
             Assert.Equal(new[] { 0.0, 0.0 }, cell.Remap(new double[] { 10, 10 }), new Tolerance());
         }
 

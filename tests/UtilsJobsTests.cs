@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using CNX.VideoDev;
@@ -53,7 +55,31 @@ namespace Tests
                 Assert.StartsWith("Light disturbance: Ambient light disturbance detected!", Assert.Single(dialogs.Seen));
             }
             Assert.Equal(8, dev.GetPropertyValue(CNX.VideoDev.Enums.PropertyValue.Exposure, CNX.VideoDev.Enums.PropertyType.Current));
+
+            // a retry keeps the calibration's transform: the spot now lies off the screen
+            IList<PointF> screen, camera;
+            MPBlobTransform transform = CalibrationTests.Calibrate(out screen, out camera);
+            Camera.Pen("320 240");
+            using (var dialogs = new Dialogs("Retry"))
+            {
+                dialogs.Fill = f => Camera.Pen(dialogs.Seen.Count == 1 ? "5 240" : "");
+                InfraredSensitivity.Level level = InfraredSensitivity.Level.Medium;
+                Assert.True(new DisturbanceChecker(engine, dev, true, InfraredSensitivity.Level.Medium).run(ref level, transform));
+                Assert.Single(dialogs.Seen);
+            }
             Camera.Pen();
+
+            // a camera that gives no frames fails the check
+            var silent = new V4LTrackingEngine(new VideoDevice(DeviceExplorer.CameraName, Camera.PenFile + ".missing"));
+            try
+            {
+                Assert.False(new DisturbanceChecker(silent, dev, false, InfraredSensitivity.Level.Medium).run());
+            }
+            finally
+            {
+                silent.Stop();
+                silent.Dispose();
+            }
         }
 
         private class Positioning : LiveFeedPositioning
@@ -113,6 +139,10 @@ namespace Tests
                 Assert.True(okBtnPainted);
                 Assert.False(positioning.HasCancelled);
                 Assert.False(positioning.InvalidatedOffUIThread);
+
+                // closed, it no longer takes the camera's frames
+                var frames = (Delegate)typeof(AbstractTrackingEngine).GetField("UnfilteredData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(engine);
+                Assert.DoesNotContain(positioning, frames == null ? new object[0] : frames.GetInvocationList().Select(d => d.Target));
             }
             try
             {

@@ -15,7 +15,7 @@ namespace Utils.Calibration
      * of of the camera's coordinate-system into the modified screen-coords system.
      * */
     [Serializable]
-    public class BlobTransform
+    public class BlobTransform : ISerializable
     {
         /**
          * The perspective transform object created.

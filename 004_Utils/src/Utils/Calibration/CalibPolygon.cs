@@ -19,7 +19,7 @@ namespace Utils.Calibration
         {
             get
             {
-                if (_PT != null)
+                if (_PT == null)
                 {
                     CalcPT();
                 }
@@ -124,6 +124,7 @@ namespace Utils.Calibration
             SrcPol = tmp3;
             DstPol = originalDestPolygon;
             CalcHitArea();
+            CalcPT();
         }
 
         public double[] Remap(double[] d)

@@ -33,7 +33,7 @@ namespace Utils.Calibration
 
         private void DistortionCalibration_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.B)
+            if (e.KeyCode == Keys.B && index > 0)
             {
                 index--;
                 DistortedPoints.RemoveAt(index);
@@ -76,7 +76,7 @@ namespace Utils.Calibration
 
         public void BlobDown(PointF p)
         {
-            if (!locked)
+            if (!locked && index < list.Count)
             {
 
                 DistortedPoints.Add(p);

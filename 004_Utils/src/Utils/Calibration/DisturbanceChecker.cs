@@ -61,7 +61,7 @@ namespace Utils.Calibration
         {
             LoadingBar lb = new LoadingBar();
             lb.Show();
-            while (Blobs == null || lb == null)
+            for (int wait = 0; (Blobs == null || lb == null) && wait < 50; wait++)
             {
                 System.Threading.Thread.Sleep(100);
             }
@@ -131,11 +131,12 @@ namespace Utils.Calibration
                                 {
                                     SetSettings(InitialLevel);
                                     newSens = InitialLevel;
-                                    return run();
+                                    return run(ref newSens, trans);
                                 }
                                 else if (dr == DialogResult.Ignore)
                                 {
                                     Ignored = true;
+                                    Engine.NewBlobs -= new TrackingHandler(engine_NewBlobs);
                                     return true;
                                 }
                             }
@@ -153,6 +154,8 @@ namespace Utils.Calibration
             }
             catch (Exception)
             {
+                lb.Dispose();
+                Engine.NewBlobs -= new TrackingHandler(engine_NewBlobs);
                 return false;
             }
 

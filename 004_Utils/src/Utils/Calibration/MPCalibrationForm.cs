@@ -134,6 +134,11 @@ namespace Utils.Calibration
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                TargetPen.Dispose();
+                DoneBrush.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -81,7 +81,7 @@ namespace Utils.Calibration
 
             int[] Values = InfraredSensitivity.GetValues(InfraredSensitivity.Level.VTSteepest);
             Values[1] = (int)((float)(MinBrightness + MaxBrightness)*(0.8d));
-            Values[2] = (int)((float)(MinGamma+MaxGamma) / (0.8d));
+            Values[2] = (int)((float)(MinGamma+MaxGamma) * (0.8d));
             InfraredSensitivity.SetValues(Engine.Dev, Values, true);
 
             this.BrightnessSlider.Value = 80;
@@ -121,6 +121,8 @@ namespace Utils.Calibration
 
         private void LiveFeedPositioning_FormClosed(object sender, FormClosedEventArgs e)
         {
+            Engine.UnfilteredData -= new RawTrackingHandler(Engine_UnfilteredData);
+            Application.Idle -= new EventHandler(Application_Idle);
             InfraredSensitivity.SetValues(Engine.Dev, BackupVals);
         }
 
@@ -308,8 +310,12 @@ namespace Utils.Calibration
 
                 if (this.IsDown || IsDefined)
                 {
-                    g.FillPolygon(new SolidBrush(Color.FromArgb(44, 20, 20, 255)), this.Points);
-                    g.DrawPolygon(new Pen(new SolidBrush(Color.FromArgb(100, 20, 20, 255)), 3), this.Points);
+                    using (Brush fill = new SolidBrush(Color.FromArgb(44, 20, 20, 255)))
+                    using (Pen border = new Pen(Color.FromArgb(100, 20, 20, 255), 3))
+                    {
+                        g.FillPolygon(fill, this.Points);
+                        g.DrawPolygon(border, this.Points);
+                    }
                 }
             }
 

@@ -54,7 +54,7 @@ namespace Utils.Calibration
         {
             get
             {
-                if(!Notifier.IsAttached(this))
+                if(_UseResolutionNotifier && !Notifier.IsAttached(this))
                     Notifier.Attach(this);
 
                 return _UseResolutionNotifier;
