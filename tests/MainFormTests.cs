@@ -148,6 +148,16 @@ namespace Tests
                 ChooseCalibrationForm.ImportCalibration(MainForm.CalibOutputFolder);
                 Assert.Contains("Warning: The calibration could not be imported.", dialogs.Seen);
             }
+
+            // the only calibration of a folder can be chosen; a missing folder has none
+            string folder = Path.Combine(MainForm.CalibOutputFolder, "choose");
+            Directory.CreateDirectory(folder);
+            File.Copy(source, Path.Combine(folder, "board.calib"));
+            using (var choose = new ChooseCalibrationForm(folder))
+                Assert.Equal(Path.Combine(folder, "board.calib"), choose.PathToCalibrationFile);
+            using (var choose = new ChooseCalibrationForm(Path.Combine(folder, "missing")))
+                Assert.Null(choose.PathToCalibrationFile);
+            Directory.Delete(folder, true);
             File.Delete(source);
         }
 
@@ -182,6 +192,15 @@ namespace Tests
                 Camera.Pen((int)camera[4].X + " " + (int)camera[4].Y);
                 Assert.InRange(Cursor.Position.X, screen[4].X - 8, screen[4].X + 8);
                 Assert.InRange(Cursor.Position.Y, screen[4].Y - 8, screen[4].Y + 8);
+
+                // the cursor option off and on again: the pen drives the cursor again
+                var cursorItem = (ToolStripMenuItem)Toolbar.Field("enableCursorToolStripMenuItem");
+                cursorItem.PerformClick();
+                Assert.False(cursorItem.Checked);
+                cursorItem.PerformClick();
+                Camera.Pen((int)camera[0].X + " " + (int)camera[0].Y);
+                Assert.InRange(Cursor.Position.X, screen[0].X - 8, screen[0].X + 8);
+                Assert.InRange(Cursor.Position.Y, screen[0].Y - 8, screen[0].Y + 8);
             }
             finally
             {

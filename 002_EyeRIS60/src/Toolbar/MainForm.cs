@@ -66,6 +66,7 @@ namespace EyeRIS.Toolbar
             Splash.TopMost = true;
             TrayIcon.ContextMenuStrip = contextMenuStrip1;
             TrayIcon.BalloonTipClosed += TrayIcon_BalloonTipClosed;
+            TrayIcon.BalloonTipClicked += TrayIcon_BalloonTipClosed;
             TrayIcon.DoubleClick += TrayIcon_DoubleClick;
             this.FormClosing += MainForm_FormClosing;
 
@@ -581,7 +582,8 @@ namespace EyeRIS.Toolbar
                         }
                     }
 
-                    calibrateToolStripMenuItem.Image = Resources.Calibration_Ok1;
+                    if (CurrentBlobTransform != null)
+                        calibrateToolStripMenuItem.Image = Resources.Calibration_Ok1;
                     
                 }
                 catch (Exception x)
@@ -648,6 +650,7 @@ namespace EyeRIS.Toolbar
                 if (trackAndClick == null)
                 {
                     trackAndClick = new TrackAndClick(Engine, CurrentBlobTransform, Settings, new HoldStrategy());
+                    trackAndClick.Start();
                 }
             }
             else

@@ -19,7 +19,7 @@ namespace EyeRIS.Settings
 
         private RegistryKey masterKey;
         string oldversion;
-        string url = "http://updates.example/checkUpdate.php";
+        string url = "https://updates.example/checkUpdate.php";
 
         /// <summary>
         /// Starts a thread to 
@@ -75,7 +75,7 @@ namespace EyeRIS.Settings
                     {
                         Uri downloadUri;
                         if (Uri.TryCreate(parts[1], UriKind.Absolute, out downloadUri) &&
-                            (downloadUri.Scheme == Uri.UriSchemeHttp || downloadUri.Scheme == Uri.UriSchemeHttps))
+                            downloadUri.Scheme == Uri.UriSchemeHttps)
                             Process.Start(downloadUri.AbsoluteUri);
                     }
 

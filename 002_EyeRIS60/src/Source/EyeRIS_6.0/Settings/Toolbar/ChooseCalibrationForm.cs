@@ -20,8 +20,9 @@ namespace EyeRIS.Toolbar
       InitializeComponent();
       CalibOutputFolder = output;
       files = new List<string>();
-      files.AddRange(Directory.GetFiles(CalibOutputFolder, "*.calib", SearchOption.AllDirectories));
-      if (files.Count > 1)
+      if (Directory.Exists(CalibOutputFolder))
+        files.AddRange(Directory.GetFiles(CalibOutputFolder, "*.calib", SearchOption.AllDirectories));
+      if (files.Count > 0)
       {
         foreach (string f in files)
         {
