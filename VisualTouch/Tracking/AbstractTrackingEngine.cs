@@ -114,8 +114,8 @@ namespace VisualTouch.Tracking
                 DeviceChecker.Start();
             }
 
-            System.Threading.Thread survivorthread = new System.Threading.Thread(KeepAlive);
-            survivorthread.Start();
+            System.Threading.Thread keepAliveThread = new System.Threading.Thread(KeepAlive);
+            keepAliveThread.Start();
         }
 
         #region Eventhandlers

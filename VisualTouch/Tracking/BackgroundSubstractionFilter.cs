@@ -120,7 +120,7 @@ namespace VisualTouch.Tracking
             for (int j = 0; j + 1 < src.Length; j += 2)
             {
                 
-                srcPointF[j / 2] = new PointF((float)(int)(src[j]), (float)(int)(src[j + 1]));
+                srcPointF[j / 2] = new PointF((int)src[j], (int)src[j + 1]);
             }
            
             byte[] bmp = ConvertPolygonToInvertedBitmap(srcPointF, Engine.VideoFormatWidth, Engine.VideoFormatHeight);
@@ -152,7 +152,7 @@ namespace VisualTouch.Tracking
                     
                     if (!VisualTouch.Video.TrackingHelper.PointInPolygon(new PointF(j, i), polygon))
                     {
-                        bmp[inc] = (byte)1;
+                        bmp[inc] = 1;
                     }
 
                     inc++;

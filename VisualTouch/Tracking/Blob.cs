@@ -112,7 +112,7 @@ namespace VisualTouch.Tracking
         {
             get
             { 
-                return new  System.Drawing.PointF((float)centerX,(float)centerY); 
+                return new  System.Drawing.PointF(centerX,centerY); 
             }
         
         }
@@ -137,8 +137,7 @@ namespace VisualTouch.Tracking
 
         public float getDistance(Blob b)
         {
-            double dist = this.getDistance(b.FCenterX,b.FCenterY);
-            return (float)dist;
+            return this.getDistance(b.FCenterX,b.FCenterY);
         }
 
         public float getDistance(double x, double y) 
@@ -197,12 +196,12 @@ namespace VisualTouch.Tracking
 
         public float getRatioX(short videoWidth)
         {
-            return (float)centerX / (float)videoWidth;
+            return (float)centerX / videoWidth;
         }
 
         public float getRatioY(short videoHeight)
         {
-            return (float)centerY / (float)videoHeight;
+            return (float)centerY / videoHeight;
         }
 
         public float[] getRatioPoint(short videoWidth, short videoHeight)
@@ -350,15 +349,8 @@ namespace VisualTouch.Tracking
             {
 
                 addToHistory(b, maxHistory);
-                double[] bfCenter = b.FCenter;
-                double bFCenterX = bfCenter[0];
-                double bFCenterY = bfCenter[1];
 
-                double[] fCenter = this.FCenter;
-                double fCenterX = fCenter[0];
-                double fCenterY = fCenter[1];
-
-                this.Speed = getDistance(fCenterX,fCenterY,bFCenterX,bFCenterY) / BlobTimeDelta ;
+                this.Speed = getDistance(FCenterX,FCenterY,b.FCenterX,b.FCenterY) / BlobTimeDelta ;
 
                 SpeedHistory.Add(Speed); 
        

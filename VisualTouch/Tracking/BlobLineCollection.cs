@@ -88,9 +88,9 @@ namespace VisualTouch.Tracking
 
                     if (localSize > 0)
                     {
-                        if ((lineList[i].getMax() + 1 - lineList[i].getMin()) > maxLineWidth)
+                        if (localSize > maxLineWidth)
                         {
-                            maxLineWidth = (short)(lineList[i].getMax() + 1 - lineList[i].getMin());
+                            maxLineWidth = localSize;
                         }
                         size += localSize;
                         bx += lineList[i].getCenter() * localSize;
@@ -118,17 +118,17 @@ namespace VisualTouch.Tracking
                             float sizeRatio = 0;
                             if (width > height)
                             {
-                                sizeRatio = (float)width / (float)height;
+                                sizeRatio = (float)width / height;
                             }
                             else
                             {
-                                sizeRatio = (float)height / (float)width;
+                                sizeRatio = (float)height / width;
                             }
 
                             if (sizeRatio <= MaxBlobSizeRatio)
                             {
-                                double cx = (double)bx / (double)size;
-                                double cy = (double)by / (double)size;
+                                double cx = (double)bx / size;
+                                double cy = (double)by / size;
 
                                 Blob b = new Blob(width, height, (short)(cx - (maxLineWidth / 2)), startY, size);
                                 b.FCenterX = cx;
@@ -180,11 +180,11 @@ namespace VisualTouch.Tracking
                     float sizeRatio = 0;
                     if (width > height)
                     {
-                        sizeRatio = (float)width / (float)height;
+                        sizeRatio = (float)width / height;
                     }
                     else
                     {
-                        sizeRatio = (float)height / (float)width;
+                        sizeRatio = (float)height / width;
                     }
 
                     if (sizeRatio <= MaxBlobSizeRatio)
@@ -193,8 +193,8 @@ namespace VisualTouch.Tracking
                         {
                             if (endY - startY > 0)
                             {
-                                float cxf = (float)bx / (float)size;
-                                float cyf = (float)by / (float)size;
+                                float cxf = (float)bx / size;
+                                float cyf = (float)by / size;
 
                                 Blob bf = new Blob(width, height, (short)(cxf - (maxLineWidth / 2)), startY, size);
                                 bf.FCenterX = cxf;

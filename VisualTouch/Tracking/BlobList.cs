@@ -16,7 +16,7 @@ namespace VisualTouch.Tracking
 
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return (IEnumerator)blobList.GetEnumerator();
+            return blobList.GetEnumerator();
         }
 
         public void add(Blob blob)
@@ -219,7 +219,6 @@ namespace VisualTouch.Tracking
         public BlobList Copy()
         {
             BlobList result = new BlobList(blobList.Capacity);
-            Blob[] tempBlobs = new Blob[blobList.Count];
             
             foreach (Blob b in blobList)
             {
@@ -233,7 +232,7 @@ namespace VisualTouch.Tracking
 
         public IEnumerator<Blob> GetEnumerator()
         {
-            return (IEnumerator<Blob>)blobList.GetEnumerator();
+            return blobList.GetEnumerator();
         }
 
         #endregion

@@ -85,14 +85,14 @@ namespace VisualTouch.Tracking
             }
 
             foreach (PointF p in AdditionalPoints)
-                g.FillEllipse(SubstractionPen, p.X - 2, p.Y - 2, 4, 4);
+                g.FillEllipse(AdditionalPointBrush, p.X - 2, p.Y - 2, 4, 4);
 
             for (int i = 0; i < SubsPoints.Count; i++)
             {
                 Point p = SubsPoints[i];
                 if (i > 0)
                     g.DrawLine(pointPen, SubsPoints[i - 1], p);
-                g.FillEllipse(i == SelectedPointIndex ? SelectionBrush : SubsPen2, p.X - 3, p.Y - 3, 6, 6);
+                g.FillEllipse(i == SelectedPointIndex ? SelectionBrush : SubsPointBrush, p.X - 3, p.Y - 3, 6, 6);
             }
             if (SubsPoints.Count > 2)
                 g.DrawLine(pointPen, SubsPoints[SubsPoints.Count - 1], SubsPoints[0]);
@@ -112,7 +112,7 @@ namespace VisualTouch.Tracking
                     for (int x = 0; x < ScaleWidth; x++)
                     {
                         if (mask[row + x * engine.VideoFormatWidth / ScaleWidth] == 1)
-                            g.FillRectangle(SubsPen, x, y, 1, 1);
+                            g.FillRectangle(MaskBrush, x, y, 1, 1);
                     }
                 }
             }

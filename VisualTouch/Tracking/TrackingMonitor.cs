@@ -15,9 +15,9 @@ namespace VisualTouch.Tracking
         private Pen blobPen = new Pen(Color.Red);
         private SolidBrush blobIdBrush = new SolidBrush(Color.Yellow);
         private Pen pointPen = new Pen(Color.GreenYellow);
-        private SolidBrush SubstractionPen = new SolidBrush(Color.Green);
-        private Brush SubsPen = new SolidBrush(Color.FromArgb(180, Color.Orange));
-        private Brush SubsPen2 = new SolidBrush(Color.Orange);
+        private SolidBrush AdditionalPointBrush = new SolidBrush(Color.Green);
+        private Brush MaskBrush = new SolidBrush(Color.FromArgb(180, Color.Orange));
+        private Brush SubsPointBrush = new SolidBrush(Color.Orange);
         private Brush SelectionBrush = new SolidBrush(Color.Red);
 
         private int ScaleWidth = 320;
@@ -88,7 +88,7 @@ namespace VisualTouch.Tracking
         void TrackingMonitor_MouseMove(object sender, MouseEventArgs e)
         {
             if (SelectedPointIndex != -1)
-                SubsPoints[SelectedPointIndex] = new Point(e.Location.X - 12, e.Location.Y - 12);
+                SubsPoints[SelectedPointIndex] = new Point(e.Location.X - ViewOffset, e.Location.Y - ViewOffset);
         }
 
         void TrackingMonitor_MouseUp(object sender, MouseEventArgs e)
@@ -142,12 +142,9 @@ namespace VisualTouch.Tracking
 
                 for (int i = 0; i < SubsPoints.Count; i++)
                 {
-                    var p = new PointF(((float)SubsPoints[i].X / ScaleWidth) * engine.VideoFormatWidth, ((float)SubsPoints[i].Y / ScaleHeight) * engine.VideoFormatHeight);
-                    points[i] = p;
+                    points[i] = new PointF(((float)SubsPoints[i].X / ScaleWidth) * engine.VideoFormatWidth, ((float)SubsPoints[i].Y / ScaleHeight) * engine.VideoFormatHeight);
                 }
-                byte[] d = BackgroundSubstractionFilter.ConvertPolygonToInvertedBitmap(points, engine.VideoFormatWidth, engine.VideoFormatHeight);
-
-                engine.SubstractionPoints = d;
+                engine.SubstractionPoints = BackgroundSubstractionFilter.ConvertPolygonToInvertedBitmap(points, engine.VideoFormatWidth, engine.VideoFormatHeight);
                 SubsPoints.Clear();
             }
         }
