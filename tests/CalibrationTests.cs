@@ -132,7 +132,7 @@ namespace Tests
             cell.DstPol = new SimplePolygon(new PointF(200, 0), new PointF(300, 0), new PointF(200, 100), new PointF(300, 100));
             cell.CalcPT();
             Assert.Equal(new[] { 200.0, 0.0 }, cell.Remap(new double[] { 10, 10 }), new Tolerance());
-            cell.CalcOrignalPT();
+            cell.CalcOriginalPT();
             Assert.Equal(new[] { 0.0, 0.0 }, cell.Remap(new double[] { 10, 10 }), new Tolerance());
         }
 

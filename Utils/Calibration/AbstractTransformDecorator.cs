@@ -16,8 +16,7 @@ namespace Utils.Calibration
             short[] blobcenter = blob.getCenter();
             blob.setCenterX(blobcenter[0]);
             blob.setCenterY(blobcenter[1]);
-            double[] pos = InnerTransform.TransformBlob(blob);
-            return pos;
+            return InnerTransform.TransformBlob(blob);
         }
 
         public virtual void setTransform(double[] src)
@@ -66,9 +65,9 @@ namespace Utils.Calibration
             set { InnerTransform.SrcPoints = value; }
         }
 
-        public double[] SrcPointsWithOffset(float g)
+        public double[] SrcPointsWithOffset(float factor)
         {
-            return InnerTransform.CreateSrcPointsWithOffset(g);
+            return InnerTransform.CreateSrcPointsWithOffset(factor);
         }
 
 

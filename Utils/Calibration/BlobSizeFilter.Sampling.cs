@@ -32,7 +32,7 @@ namespace Utils.Calibration
             {
                 DisturbanceCounter = 0;
                 Blob b = args.Blobs.get(0);
-                DisturbanceDetectedEventHandler handler = l;
+                DisturbanceDetectedEventHandler handler = _DisturbanceDetected;
                 if (handler != null)
                 {
                     handler(this, new DisturbanceDetectedEventArgs(

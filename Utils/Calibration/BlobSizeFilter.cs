@@ -85,7 +85,7 @@ namespace Utils.Calibration
         float InitialMaxOverlap = 1.2f;
         float InitialMinOverlap = 0.8f;
 
-        DisturbanceDetectedEventHandler l;
+        DisturbanceDetectedEventHandler _DisturbanceDetected;
 
         public event DisturbanceDetectedEventHandler DisturbanceDetected
         {
@@ -93,13 +93,13 @@ namespace Utils.Calibration
             System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add
             {
-                l = (DisturbanceDetectedEventHandler)Delegate.Combine(l, value);
+                _DisturbanceDetected = (DisturbanceDetectedEventHandler)Delegate.Combine(_DisturbanceDetected, value);
             }
             [System.Runtime.CompilerServices.MethodImplAttribute(
             System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             remove
             {
-                l = (DisturbanceDetectedEventHandler)Delegate.Remove(l, value);
+                _DisturbanceDetected = (DisturbanceDetectedEventHandler)Delegate.Remove(_DisturbanceDetected, value);
 
             }
         }

@@ -85,13 +85,13 @@ namespace Utils.Calibration
             {
                 Rectangle screen = Screen.PrimaryScreen.Bounds;
                 double[] dest = new double[] { offsetX, offsetY, screen.Width - offsetX, offsetY, screen.Width - offsetX, screen.Height - offsetY, offsetX, screen.Height - offsetY };
-                PerspectiveTransform pt2 = PerspectiveTransform.getQuadToQuad(dest[0], dest[1], dest[2], dest[3], dest[4], dest[5], dest[6], dest[7],
+                PerspectiveTransform screenToCamera = PerspectiveTransform.getQuadToQuad(dest[0], dest[1], dest[2], dest[3], dest[4], dest[5], dest[6], dest[7],
                 SrcPoints[0], SrcPoints[1], SrcPoints[2], SrcPoints[3], SrcPoints[4], SrcPoints[5], SrcPoints[6], SrcPoints[7]);
                 double[] ret = new double[8];
-                double[] p1 = pt2.transform(new double[2], null);
-                double[] p2 = pt2.transform(new double[] { screen.Width, 0 }, null);
-                double[] p3 = pt2.transform(new double[] { screen.Width, screen.Height }, null);
-                double[] p4 = pt2.transform(new double[] { 0, screen.Height }, null);
+                double[] p1 = screenToCamera.transform(new double[2], null);
+                double[] p2 = screenToCamera.transform(new double[] { screen.Width, 0 }, null);
+                double[] p3 = screenToCamera.transform(new double[] { screen.Width, screen.Height }, null);
+                double[] p4 = screenToCamera.transform(new double[] { 0, screen.Height }, null);
 
                 ret[0] = p1[0];
                 ret[1] = p1[1];
@@ -164,9 +164,9 @@ namespace Utils.Calibration
             if (pt != null && blob != null)
             {
                 double[] pos = new double[2];
-                short[] rote = TransformPoint(blob.FCenter);
-                pos[0] = (rote[0]);
-                pos[1] = (rote[1]);
+                short[] transformed = TransformPoint(blob.FCenter);
+                pos[0] = (transformed[0]);
+                pos[1] = (transformed[1]);
                 return pos;
             }
             return null;
@@ -175,8 +175,8 @@ namespace Utils.Calibration
         public PointF TransformPoint(PointF p)
         {
             double[] pos = new double[] { p.X, p.Y };
-            short[] rote = TransformPoint(pos);
-            return new PointF(rote[0], rote[1]);
+            short[] transformed = TransformPoint(pos);
+            return new PointF(transformed[0], transformed[1]);
         }
         public short[] TransformPoint(double[] point)
         {
@@ -185,8 +185,8 @@ namespace Utils.Calibration
                 float[] result = new float[] { -1, -1 };
                 try
                 {
-                    result[0] = (float)CoordMap[(short)point[0], (short)point[1], 0];
-                    result[1] = (float)CoordMap[(short)point[0], (short)point[1], 1];
+                    result[0] = CoordMap[(short)point[0], (short)point[1], 0];
+                    result[1] = CoordMap[(short)point[0], (short)point[1], 1];
                 }
                 catch (Exception)
                 {

@@ -71,8 +71,8 @@ namespace Utils.Calibration
 
         public void CalcHitArea()
         {
-            SimplePolygon o = GetSortedPolygon(SrcPol);
-            this.HitArea = new PointF[] { o.P1, o.P2, o.P4, o.P3 };
+            SimplePolygon sorted = GetSortedPolygon(SrcPol);
+            this.HitArea = new PointF[] { sorted.P1, sorted.P2, sorted.P4, sorted.P3 };
         }
 
         public bool Contains(PointF p)
@@ -109,19 +109,18 @@ namespace Utils.Calibration
         {
             PT = CalcNewPT();
         }
-        public void CalcOrignalPT()
+        public void CalcOriginalPT()
         {
             PT = CalcNewOriginalPT();
         }
 
         public void RemoveOffset(SimplePolygon originalDestPolygon)
         {
-            SimplePolygon tmp2 = DstPol;
+            SimplePolygon swap = DstPol;
             DstPol = SrcPol;
-            SrcPol = tmp2;
-            PerspectiveTransform tmp = CalcNewPT();
-            SimplePolygon tmp3 = new SimplePolygon(tmp.Transform(originalDestPolygon.P1), tmp.Transform(originalDestPolygon.P2), tmp.Transform(originalDestPolygon.P3), tmp.Transform(originalDestPolygon.P4));
-            SrcPol = tmp3;
+            SrcPol = swap;
+            PerspectiveTransform inverse = CalcNewPT();
+            SrcPol = new SimplePolygon(inverse.Transform(originalDestPolygon.P1), inverse.Transform(originalDestPolygon.P2), inverse.Transform(originalDestPolygon.P3), inverse.Transform(originalDestPolygon.P4));
             DstPol = originalDestPolygon;
             CalcHitArea();
             CalcPT();
@@ -129,9 +128,7 @@ namespace Utils.Calibration
 
         public double[] Remap(double[] d)
         {
-            double[] t = new double[2];
-            t = PT.transform(d, null);
-            return t;
+            return PT.transform(d, null);
         }
 
         #region ISerializable Members
@@ -148,58 +145,58 @@ namespace Utils.Calibration
 
         #endregion
 
-        public void ExtendHitArea(float g)
+        public void ExtendHitArea(float factor)
         {
             PointF one = HitArea[0];
             PointF two = HitArea[1];
-            PointF thre = HitArea[2];
+            PointF three = HitArea[2];
             PointF four = HitArea[3];
 
 
-            PointF middle = new PointF((one.X + two.X + thre.X + four.X) / 4, (one.Y + two.Y + thre.Y + four.Y) / 4);
+            PointF middle = new PointF((one.X + two.X + three.X + four.X) / 4, (one.Y + two.Y + three.Y + four.Y) / 4);
 
 
             PointF OrigToOne = new PointF(one.X - middle.X, one.Y - middle.Y);
             PointF OrigToTwo = new PointF(two.X - middle.X, two.Y - middle.Y);
-            PointF OrigToThre = new PointF(thre.X - middle.X, thre.Y - middle.Y);
-            PointF Orig4 = new PointF(four.X - middle.X, four.Y - middle.Y);
+            PointF OrigToThree = new PointF(three.X - middle.X, three.Y - middle.Y);
+            PointF OrigToFour = new PointF(four.X - middle.X, four.Y - middle.Y);
 
-            one = new PointF(middle.X + g * OrigToOne.X, middle.Y + g * OrigToOne.Y);
-            two = new PointF(middle.X + g * OrigToTwo.X, middle.Y + g * OrigToTwo.Y);
-            thre = new PointF(middle.X + g * OrigToThre.X, middle.Y + g * OrigToThre.Y);
-            four = new PointF(middle.X + g * Orig4.X, middle.Y + g * Orig4.Y);
+            one = new PointF(middle.X + factor * OrigToOne.X, middle.Y + factor * OrigToOne.Y);
+            two = new PointF(middle.X + factor * OrigToTwo.X, middle.Y + factor * OrigToTwo.Y);
+            three = new PointF(middle.X + factor * OrigToThree.X, middle.Y + factor * OrigToThree.Y);
+            four = new PointF(middle.X + factor * OrigToFour.X, middle.Y + factor * OrigToFour.Y);
 
             HitArea[0] = one;
             HitArea[1] = two;
-            HitArea[2] = thre;
+            HitArea[2] = three;
             HitArea[3] = four;
         }
 
         public static SimplePolygon GetSortedPolygon(SimplePolygon pol)
         {
-            PointF OLD = pol.P1;
-            PointF NEW = pol.P2;
-            PointF FIR = pol.P3;
-            PointF SEC = pol.P4;
-            if (OLD.X > NEW.X)
+            PointF topLeft = pol.P1;
+            PointF topRight = pol.P2;
+            PointF bottomLeft = pol.P3;
+            PointF bottomRight = pol.P4;
+            if (topLeft.X > topRight.X)
             {
-                PointF PAR = OLD;
-                OLD = NEW;
-                NEW = PAR;
-                PAR = FIR;
-                FIR = SEC;
-                SEC = PAR;
+                PointF swap = topLeft;
+                topLeft = topRight;
+                topRight = swap;
+                swap = bottomLeft;
+                bottomLeft = bottomRight;
+                bottomRight = swap;
             }
-            if (OLD.Y > FIR.Y)
+            if (topLeft.Y > bottomLeft.Y)
             {
-                PointF PAR = OLD;
-                OLD = FIR;
-                FIR = PAR;
-                PAR = NEW;
-                NEW = SEC;
-                SEC = PAR;
+                PointF swap = topLeft;
+                topLeft = bottomLeft;
+                bottomLeft = swap;
+                swap = topRight;
+                topRight = bottomRight;
+                bottomRight = swap;
             }
-            return new SimplePolygon(OLD, NEW, FIR, SEC);
+            return new SimplePolygon(topLeft, topRight, bottomLeft, bottomRight);
         }
     }
 }

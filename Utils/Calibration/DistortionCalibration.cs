@@ -80,13 +80,13 @@ namespace Utils.Calibration
             {
 
                 DistortedPoints.Add(p);
-                double[] src2 = ScreenToCam.TransformDouble(new double[] { this.list[index].X, this.list[index].Y });
-                UnDistortedPoints.Add(new PointF((float)src2[0], (float)src2[1]));
+                double[] undistorted = ScreenToCam.TransformDouble(new double[] { this.list[index].X, this.list[index].Y });
+                UnDistortedPoints.Add(new PointF((float)undistorted[0], (float)undistorted[1]));
                 done.Add(this.list[index]);
                 VisualTouch.Helper.Vector middle = new VisualTouch.Helper.Vector(320, 240);
 
                 VisualTouch.Helper.Vector actual = new VisualTouch.Helper.Vector(p.X - middle.X, p.Y - middle.Y);
-                VisualTouch.Helper.Vector distorted = new VisualTouch.Helper.Vector(src2[0] - middle.X, src2[1] - middle.Y);
+                VisualTouch.Helper.Vector distorted = new VisualTouch.Helper.Vector(undistorted[0] - middle.X, undistorted[1] - middle.Y);
                 double distortion = distorted.Length - actual.Length;
                 double distortionratio = (distortion / middle.Length);
                 DistortionString.Add(Math.Round(distortionratio * 100, 2).ToString());

@@ -70,24 +70,23 @@ namespace Utils.Calibration
             {
                 for (int i = 0; i < 100; i++)
                 {
-                    int someValue = Blobs.Count;
+                    int disturbingBlobs = Blobs.Count;
                     if (trans != null)
                     {
                         for (int j = 0; j < Blobs.Count; j++)
                         {
-                            Blob bb = Blobs.get(j);
-                            PointF point = new PointF((float)bb.FCenterX, (float)bb.FCenterY);
+                            Blob blob = Blobs.get(j);
 
-                            PointF p = trans.TransformPoint(point);
+                            PointF p = trans.TransformPoint(new PointF((float)blob.FCenterX, (float)blob.FCenterY));
                             if (!(p.X < 0 || p.X > Screen.PrimaryScreen.Bounds.Width || p.Y < 0 || p.Y > Screen.PrimaryScreen.Bounds.Height))
                             {
                                 continue;
                             }
-                            someValue--;
+                            disturbingBlobs--;
                         }
                     }
 
-                    if (i > 10 && someValue > 0)
+                    if (i > 10 && disturbingBlobs > 0)
                     {
 
                         if (newSens == InfraredSensitivity.Level.SENSITIVE)
@@ -100,7 +99,7 @@ namespace Utils.Calibration
                             System.Threading.Thread.Sleep(300);
 
                         }
-                        else if (i > 50 && someValue > 0)
+                        else if (i > 50 && disturbingBlobs > 0)
                         {
                             if (newSens == InfraredSensitivity.Level.NORMAL)
                             {
@@ -167,7 +166,7 @@ namespace Utils.Calibration
             if (lev != InfraredSensitivity.Level.CUSTOM)
             {
                 int[] current = InfraredSensitivity.GetValues(lev);
-                Engine.Threshold = (float)current[7] / 100.0f;
+                Engine.Threshold = current[7] / 100.0f;
                 InfraredSensitivity.SetValues(CurrentDevice, current);
             }
         }

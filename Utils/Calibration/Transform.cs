@@ -28,7 +28,7 @@ namespace Utils.Calibration
 
         double[] SrcPoints { get; set; }
 
-        double[] CreateSrcPointsWithOffset(float g);
+        double[] CreateSrcPointsWithOffset(float factor);
 
         int MinBlobSize { get; set; }
 

@@ -86,10 +86,10 @@ namespace Utils.Calibration
                 if (d > 1.0)
                     d = 1.0;
 
-                int first = (int)Math.Floor(d * ((double)Metrics.Count - 1));
+                int first = (int)Math.Floor(d * (Metrics.Count - 1));
                 int second = first + 1;
 
-                double ratio = d * ((double)Metrics.Count - 1) - ((double)first);
+                double ratio = d * (Metrics.Count - 1) - first;
 
                 double f1 = Metrics[first];
                 double f2 = 0;

@@ -80,8 +80,8 @@ namespace Utils.Calibration
             BackupVals = InfraredSensitivity.GetValues(Engine.Dev);
 
             int[] Values = InfraredSensitivity.GetValues(InfraredSensitivity.Level.VTSteepest);
-            Values[1] = (int)((float)(MinBrightness + MaxBrightness)*(0.8d));
-            Values[2] = (int)((float)(MinGamma+MaxGamma) * (0.8d));
+            Values[1] = (int)((MinBrightness + MaxBrightness)*(0.8d));
+            Values[2] = (int)((MinGamma+MaxGamma) * (0.8d));
             InfraredSensitivity.SetValues(Engine.Dev, Values, true);
 
             this.BrightnessSlider.Value = 80;
@@ -103,7 +103,7 @@ namespace Utils.Calibration
             CoordMap = new int[TotalPixels, 2];
             for (int a = 0; a < TotalPixels; a++)
             {
-                CoordMap[a, 0] = a % (int)engine.VideoFormatWidth;
+                CoordMap[a, 0] = a % engine.VideoFormatWidth;
                 CoordMap[a, 1] = a / engine.VideoFormatWidth;
             }
 
@@ -256,15 +256,15 @@ namespace Utils.Calibration
                 //Load screen center
                 Rectangle work = Screen.PrimaryScreen.WorkingArea;
 
-                offsetx = work.Width / 2 - 320;
-                offsety = work.Height / 2 - 240 - 30;
+                offsetx = work.Width / 2 - bit.Width / 2;
+                offsety = work.Height / 2 - bit.Height / 2 - 30;
 
                 if (offsety < 40)
                     offsety = 40;
 
                 ViewRect = new Rectangle(offsetx, offsety, bit.Width, bit.Height);
 
-                this.InfoPanel.Location = new Point(work.Width / 2 - InfoPanel.Width / 2, this.offsety + 480 + 20);
+                this.InfoPanel.Location = new Point(work.Width / 2 - InfoPanel.Width / 2, this.offsety + bit.Height + 20);
                 this.BrightnessPanel.Location = new Point(work.Width / 2 - BrightnessPanel.Width / 2, this.BrightnessPanel.Location.Y);
                 this.Rect2.Location = new Point(work.Width - Rect2.Width, 0);
                 this.Rect3.Location = new Point(work.Width - Rect3.Width, work.Height - Rect3.Height);
@@ -288,12 +288,7 @@ namespace Utils.Calibration
                     int c = 0;
                     for (int a = 0; a < TotalPixels; a++)
                     {
-                        int r = bitmap[c];
-                        int b = 30;
-                        int gr = 30;
-                        int alpha = r;
-
-                        bit.SetPixel(CoordMap[a, 0], CoordMap[a, 1], Color.FromArgb(gr, alpha, b));
+                        bit.SetPixel(CoordMap[a, 0], CoordMap[a, 1], Color.FromArgb(30, bitmap[c], 30));
 
                         c += 2;
                     }
@@ -333,8 +328,8 @@ namespace Utils.Calibration
         {
             if (this.IsDefined)
             {
-                BackgroundSubstractionFilter fil = new BackgroundSubstractionFilter(Engine);
-                fil.SubstractCalibration(new double[] {Points[0].X, Points[0].Y,
+                BackgroundSubstractionFilter filter = new BackgroundSubstractionFilter(Engine);
+                filter.SubstractCalibration(new double[] {Points[0].X, Points[0].Y,
                 Points[1].X,Points[1].Y,
                 Points[2].X,Points[2].Y,
                 Points[3].X,Points[3].Y});
@@ -354,8 +349,8 @@ namespace Utils.Calibration
         private void UpdateBrightness(object sender, EventArgs e)
         {
             int[] Values = InfraredSensitivity.GetValues(InfraredSensitivity.Level.VTSteepest);
-            Values[1] = MinBrightness + (int)((float)(Math.Abs(MaxBrightness - MinBrightness)) * ((float)BrightnessSlider.Value / 100.0d));
-            Values[2] = MinGamma + (int)((float)(Math.Abs(MaxGamma - MinGamma)) * ((float)BrightnessSlider.Value / 100.0d));
+            Values[1] = MinBrightness + (int)(Math.Abs(MaxBrightness - MinBrightness) * (BrightnessSlider.Value / 100.0d));
+            Values[2] = MinGamma + (int)(Math.Abs(MaxGamma - MinGamma) * (BrightnessSlider.Value / 100.0d));
             InfraredSensitivity.SetValues(Engine.Dev, Values, true);
         }
     }

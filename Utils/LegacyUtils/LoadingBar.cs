@@ -29,7 +29,7 @@ namespace Utils.Calibration
 
         private void LoadLang()
         {
-            this.Text = LangSource.Get("LightDistCheckCaption");;
+            this.Text = LangSource.Get("LightDistCheckCaption");
         }
     }
 }

@@ -143,7 +143,7 @@ namespace Utils.Calibration
             }
         }
 
-        public double[] CreateSrcPointsWithOffset(float g)
+        public double[] CreateSrcPointsWithOffset(float factor)
         {
             double[] Values = new double[8];
             if (Areas.Count >= HPoints - 1)
@@ -163,10 +163,10 @@ namespace Utils.Calibration
                     PointF v3 = new PointF(P3.X - c.X, P3.Y - c.Y);
                     PointF v4 = new PointF(P4.X - c.X, P4.Y - c.Y);
 
-                    P1 = new PointF(c.X + g * v1.X, c.Y + g * v1.Y);
-                    P2 = new PointF(c.X + g * v2.X, c.Y + g * v2.Y);
-                    P3 = new PointF(c.X + g * v3.X, c.Y + g * v3.Y);
-                    P4 = new PointF(c.X + g * v4.X, c.Y + g * v4.Y);
+                    P1 = new PointF(c.X + factor * v1.X, c.Y + factor * v1.Y);
+                    P2 = new PointF(c.X + factor * v2.X, c.Y + factor * v2.Y);
+                    P3 = new PointF(c.X + factor * v3.X, c.Y + factor * v3.Y);
+                    P4 = new PointF(c.X + factor * v4.X, c.Y + factor * v4.Y);
 
                     SimplePolygon sp = CalibPolygon.GetSortedPolygon(new SimplePolygon(P1, P2, P3, P4));
 
