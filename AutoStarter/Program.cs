@@ -15,8 +15,8 @@ namespace AutoStarter
         private static void Main(string[] args)
         {
             var p = new ProcessStartInfo();
-            var asm = new AutoStartManager();
-            string path = asm.GetAutoStartPath();
+            var manager = new AutoStartManager();
+            string path = manager.GetAutoStartPath();
             if (path != null)
             {
                 var dirs = path.Split('\\');

@@ -68,8 +68,8 @@ namespace EyeRIS
             if (args.Blobs.size() > 0)
             {             
                 int x = (int)trans.TransformBlob(args.Blobs.get(0))[0];
-                int z = (int)trans.TransformBlob(args.Blobs.get(0))[1];
-                Point pos = new Point(x, z);             
+                int y = (int)trans.TransformBlob(args.Blobs.get(0))[1];
+                Point pos = new Point(x, y);             
                 if (pos.X > 0 && pos.Y > 0)
                 {
                     EmulateMouse(pos);

@@ -49,16 +49,16 @@ namespace EyeRIS.Settings
             doubleDelayStart = main.Settings.DoubleClickDelay;
             smoothPointsStart = engine.Settings.MaxHistoryPoints;
 
-            InfraredSensitivity.Level x = main.Settings.InfraredRoomSensitivity;
-            if (x == InfraredSensitivity.Level.LOW)
+            InfraredSensitivity.Level level = main.Settings.InfraredRoomSensitivity;
+            if (level == InfraredSensitivity.Level.LOW)
             {
                 lowsensradio.Checked = true;
             }
-            else if (x == InfraredSensitivity.Level.HIGH)
+            else if (level == InfraredSensitivity.Level.HIGH)
             {
                 highsensradio.Checked = true;
             }
-            else if (x == InfraredSensitivity.Level.MEDIUM)
+            else if (level == InfraredSensitivity.Level.MEDIUM)
             {
                 mediumradio.Checked = true;
             }
@@ -133,13 +133,13 @@ namespace EyeRIS.Settings
                 engine.Settings.Brightness = sett.Brightness;
                 engine.Settings.Contrast = sett.Contrast;
                 engine.Settings.Exposure = sett.Exposure;
-                engine.Settings.Threshold = (float)(sett.Threshold) / 100f;
+                engine.Settings.Threshold = sett.Threshold / 100f;
             }
         }
 
         private void irSensBar_Scroll(object sender, EventArgs e)
         {
-            engine.Threshold = 1f - ((float)irSensBar.Value / 100f);
+            engine.Threshold = 1f - (irSensBar.Value / 100f);
         }
 
         private void cancelBtn_Click(object sender, EventArgs e)

@@ -91,8 +91,7 @@ namespace EyeRIS.Settings
 
             Random rand = new Random();
             double random = rand.NextDouble();
-            int wwid = (int)((ticks * random) / 10000);
-            return wwid;
+            return (int)((ticks * random) / 10000);
         }
 
         public string getHTML(string urlToRead){
@@ -103,15 +102,13 @@ namespace EyeRIS.Settings
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(urlToRead);
                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
                 Stream resStream = response.GetResponseStream(); 
-                string tempString = null; 
                 int count = 0; 
                 do  
                 {
                     count = resStream.Read(buf, 0, buf.Length); 
                     if (count != 0)  
                     { 
-                        tempString = System.Text.Encoding.ASCII.GetString(buf, 0, count); 
-                        sb.Append(tempString); 
+                        sb.Append(System.Text.Encoding.ASCII.GetString(buf, 0, count)); 
                     } 
                     
                 }
@@ -121,8 +118,7 @@ namespace EyeRIS.Settings
 
             }catch(Exception){
                 int wwc = (int)masterKey.GetValue(WWC, 0); 
-                int value=++wwc;
-                masterKey.SetValue(WWC, value); 
+                masterKey.SetValue(WWC, ++wwc); 
             }
             return "OK";
         } 

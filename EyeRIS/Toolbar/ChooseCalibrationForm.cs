@@ -14,7 +14,6 @@ namespace EyeRIS.Toolbar
     private Button button2;
     private Button button3;
 
-    // {{ Constructors
     public ChooseCalibrationForm(string output)
     {
       InitializeComponent();
@@ -32,7 +31,6 @@ namespace EyeRIS.Toolbar
         comboBox1.SelectedIndex = 0;
       }
     }
-    // }}
     
     public string PathToCalibrationFile { get; set; }
 
@@ -77,7 +75,6 @@ namespace EyeRIS.Toolbar
         d.Filter = LangSource.Get("EyeRISCalibFiles");
         if (d.ShowDialog() == DialogResult.OK)
         {
-          string[] s = d.FileName.Split('\\');
           if (!Directory.Exists(folder))
             Directory.CreateDirectory(folder);
           File.Copy(d.FileName, Path.Combine(folder, Path.GetFileName(d.FileName)));

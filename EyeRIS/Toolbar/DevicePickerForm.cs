@@ -26,8 +26,8 @@ namespace EyeRIS.Toolbar
             // let the user pick one device
             try
             {
-                foreach (CNX.VideoDev.VideoDevice t in devices)
-                    deviceComboBox.Items.Add(t.Name);
+                foreach (CNX.VideoDev.VideoDevice device in devices)
+                    deviceComboBox.Items.Add(device.Name);
                 deviceComboBox.SelectedIndex = 0;
             }
             catch (Exception)

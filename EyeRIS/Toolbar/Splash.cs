@@ -47,13 +47,13 @@ namespace EyeRIS.Toolbar
                 Point newLocation = new Point(Left, Top);
 
                 API.BLENDFUNCTION blend = new API.BLENDFUNCTION();
-                blend.BlendOp = (byte)API.AC_SRC_OVER;
-                blend.BlendFlags = (byte)0;
-                blend.SourceConstantAlpha = (byte)255;
+                blend.BlendOp = API.AC_SRC_OVER;
+                blend.BlendFlags = 0;
+                blend.SourceConstantAlpha = 255;
                 blend.AlphaFormat = API.AC_SRC_ALPHA;
 
                 API.UpdateLayeredWindow(Handle, screenDC, ref newLocation, ref newSize, memDC,
-                   ref sourceLocation, (int)0, ref blend, API.ULW_ALPHA);
+                   ref sourceLocation, 0, ref blend, API.ULW_ALPHA);
 
                 maskedImage.Dispose();
                 API.ReleaseDC(IntPtr.Zero, screenDC);
@@ -74,7 +74,7 @@ namespace EyeRIS.Toolbar
 
         #endregion
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void Splash_Load(object sender, EventArgs e)
         {
             UpdateFormDisplay(this.BackgroundImage);
         }
@@ -112,7 +112,7 @@ namespace EyeRIS.Toolbar
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "EyeRIS Splash";
             this.TopMost = true;
-            this.Load += new EventHandler(this.Form1_Load);
+            this.Load += new EventHandler(this.Splash_Load);
             this.ResumeLayout(false);
         }
 
