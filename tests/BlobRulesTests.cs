@@ -60,16 +60,14 @@ namespace Tests
         }
 
         [Fact]
-        public void EveryNameOfASensitivityLevelGivesItsValues()
+        public void EachSensitivityLevelGivesItsValues()
         {
-            Assert.Equal(InfraredSensitivity.GetValues(InfraredSensitivity.Level.Low), InfraredSensitivity.GetValues(InfraredSensitivity.Level.LOW));
-            Assert.Equal(99, InfraredSensitivity.GetValues(InfraredSensitivity.Level.LOW)[7]);
-            Assert.Equal(new[] { 3, 0, 0, 1000, 0, 0, 0, 80 }, InfraredSensitivity.GetValues(InfraredSensitivity.Level.MEDIUM));
-            Assert.Equal(InfraredSensitivity.GetValues(InfraredSensitivity.Level.Middle), InfraredSensitivity.GetValues(InfraredSensitivity.Level.NORMAL));
-            Assert.Equal(8, InfraredSensitivity.GetValues(InfraredSensitivity.Level.HIGH)[0]);
-            Assert.Equal(20, InfraredSensitivity.GetValues(InfraredSensitivity.Level.VeryFinetuned)[7]);
-            Assert.Equal(100, InfraredSensitivity.GetValues(InfraredSensitivity.Level.VTSteepest)[1]);
-            Assert.Equal(new int[8], InfraredSensitivity.GetValues(InfraredSensitivity.Level.CUSTOM));
+            Assert.Equal(99, InfraredSensitivity.GetValues(InfraredSensitivity.Level.Low)[7]);
+            Assert.Equal(new[] { 3, 0, 0, 1000, 0, 0, 0, 80 }, InfraredSensitivity.GetValues(InfraredSensitivity.Level.Middle));
+            Assert.Equal(8, InfraredSensitivity.GetValues(InfraredSensitivity.Level.High)[0]);
+            Assert.Equal(20, InfraredSensitivity.GetValues(InfraredSensitivity.Level.VeryHigh)[7]);
+            Assert.Equal(100, InfraredSensitivity.GetValues(InfraredSensitivity.Level.HighBrightness)[1]);
+            Assert.Equal(new int[8], InfraredSensitivity.GetValues(InfraredSensitivity.Level.Custom));
         }
     }
 }

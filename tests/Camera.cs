@@ -33,7 +33,7 @@ namespace Tests
             get
             {
                 AbstractTrackingEngine engine = GenericTrackingEngine.GetEngine(Device);
-                engine.Threshold = InfraredSensitivity.GetValues(InfraredSensitivity.Level.Medium)[7] / 100f;
+                engine.Threshold = InfraredSensitivity.GetValues(InfraredSensitivity.Level.Middle)[7] / 100f;
                 return engine;
             }
         }

@@ -81,7 +81,7 @@ namespace Tests
         {
             Main.Settings.DoubleClickDelay = 640;
             Main.Settings.hPoints = 4;
-            Main.Settings.InfraredRoomSensitivity = InfraredSensitivity.Level.HIGH;
+            Main.Settings.InfraredRoomSensitivity = InfraredSensitivity.Level.High;
             Main.Settings.Save();
             Main.Settings = new MainSettings();
             Main.LoadMainSettings();
@@ -120,7 +120,7 @@ namespace Tests
                 Click(form, "highsensradio");
                 Click(form, "okBtn");
             }
-            Assert.Equal(InfraredSensitivity.Level.HIGH, Main.Settings.InfraredRoomSensitivity);
+            Assert.Equal(InfraredSensitivity.Level.High, Main.Settings.InfraredRoomSensitivity);
             Assert.Equal(8, Main.CurrentDevice.GetPropertyValue(CNX.VideoDev.Enums.PropertyValue.Exposure, CNX.VideoDev.Enums.PropertyType.Current));
             var tracking = (TrackingEngineSettings)ObjectXMLReader.read(MainForm.CalibOutputFolder + "/Tracking_Settings.xml", typeof(TrackingEngineSettings));
             Assert.Equal(0.8f, tracking.Threshold);
@@ -258,12 +258,12 @@ namespace Tests
         [Fact]
         public void DevicePropertiesComeFromTheLevelOrFromTheCustomSettings()
         {
-            Main.Settings.InfraredRoomSensitivity = InfraredSensitivity.Level.LOW;
+            Main.Settings.InfraredRoomSensitivity = InfraredSensitivity.Level.Low;
             Main.LoadDeviceProperties();
             Assert.Equal(0.99f, Main.Engine.Threshold, 3);
             Assert.Equal(2, Main.CurrentDevice.GetPropertyValue(CNX.VideoDev.Enums.PropertyValue.Exposure, CNX.VideoDev.Enums.PropertyType.Current));
 
-            Main.Settings.InfraredRoomSensitivity = InfraredSensitivity.Level.CUSTOM;
+            Main.Settings.InfraredRoomSensitivity = InfraredSensitivity.Level.Custom;
             Main.Engine.Settings.Exposure = -5;
             Main.Engine.Settings.Brightness = 42;
             Main.LoadDeviceProperties();
@@ -276,7 +276,7 @@ namespace Tests
         [Fact]
         public void AnIgnoredDisturbancePassesTheCheckAtTheLevelItReached()
         {
-            Main.Settings.InfraredRoomSensitivity = InfraredSensitivity.Level.Medium;
+            Main.Settings.InfraredRoomSensitivity = InfraredSensitivity.Level.Middle;
             Camera.Pen("320 240");
             using (new Dialogs("Ignore"))
             {
@@ -287,7 +287,7 @@ namespace Tests
                 Assert.True((bool)args[0]);
             }
             Camera.Pen();
-            Assert.Equal(InfraredSensitivity.Level.HIGH, Main.Settings.InfraredRoomSensitivity);
+            Assert.Equal(InfraredSensitivity.Level.High, Main.Settings.InfraredRoomSensitivity);
             Main.Settings = new MainSettings();
         }
     }

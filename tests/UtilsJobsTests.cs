@@ -42,16 +42,16 @@ namespace Tests
             AbstractTrackingEngine engine = Camera.Engine;
             VideoDevice dev = Camera.Device;
             Camera.Pen();
-            Assert.True(new DisturbanceChecker(engine, dev, true, InfraredSensitivity.Level.Medium).run());
+            Assert.True(new DisturbanceChecker(engine, dev, true, InfraredSensitivity.Level.Middle).run());
 
             Camera.Pen("320 240");
             using (var dialogs = new Dialogs("Ignore"))
             {
-                var checker = new DisturbanceChecker(engine, dev, true, InfraredSensitivity.Level.Medium);
-                InfraredSensitivity.Level level = InfraredSensitivity.Level.Medium;
+                var checker = new DisturbanceChecker(engine, dev, true, InfraredSensitivity.Level.Middle);
+                InfraredSensitivity.Level level = InfraredSensitivity.Level.Middle;
                 Assert.True(checker.run(ref level));
                 Assert.True(checker.Ignored);
-                Assert.Equal(InfraredSensitivity.Level.HIGH, level);
+                Assert.Equal(InfraredSensitivity.Level.High, level);
                 Assert.StartsWith("Light disturbance: Ambient light disturbance detected!", Assert.Single(dialogs.Seen));
             }
             Assert.Equal(8, dev.GetPropertyValue(CNX.VideoDev.Enums.PropertyValue.Exposure, CNX.VideoDev.Enums.PropertyType.Current));
@@ -63,8 +63,8 @@ namespace Tests
             using (var dialogs = new Dialogs("Retry"))
             {
                 dialogs.Fill = f => Camera.Pen(dialogs.Seen.Count == 1 ? "5 240" : "");
-                InfraredSensitivity.Level level = InfraredSensitivity.Level.Medium;
-                Assert.True(new DisturbanceChecker(engine, dev, true, InfraredSensitivity.Level.Medium).run(ref level, transform));
+                InfraredSensitivity.Level level = InfraredSensitivity.Level.Middle;
+                Assert.True(new DisturbanceChecker(engine, dev, true, InfraredSensitivity.Level.Middle).run(ref level, transform));
                 Assert.Single(dialogs.Seen);
             }
             Camera.Pen();
@@ -73,7 +73,7 @@ namespace Tests
             var silent = new V4LTrackingEngine(new VideoDevice(DeviceExplorer.CameraName, Camera.PenFile + ".missing"));
             try
             {
-                Assert.False(new DisturbanceChecker(silent, dev, false, InfraredSensitivity.Level.Medium).run());
+                Assert.False(new DisturbanceChecker(silent, dev, false, InfraredSensitivity.Level.Middle).run());
             }
             finally
             {

@@ -50,15 +50,15 @@ namespace EyeRIS.Settings
             smoothPointsStart = engine.Settings.MaxHistoryPoints;
 
             InfraredSensitivity.Level level = main.Settings.InfraredRoomSensitivity;
-            if (level == InfraredSensitivity.Level.LOW)
+            if (level == InfraredSensitivity.Level.Low)
             {
                 lowsensradio.Checked = true;
             }
-            else if (level == InfraredSensitivity.Level.HIGH)
+            else if (level == InfraredSensitivity.Level.High)
             {
                 highsensradio.Checked = true;
             }
-            else if (level == InfraredSensitivity.Level.MEDIUM)
+            else if (level == InfraredSensitivity.Level.Middle)
             {
                 mediumradio.Checked = true;
             }
@@ -189,11 +189,11 @@ namespace EyeRIS.Settings
             main.Settings.AutoCalibrate = loadCalibCheck.Checked;
             main.Settings.AutoProperties = loadPropCheck.Checked;
             main.Settings.AutoStart = AutoStartCheck.Checked;
-            if (lowsensradio.Checked) main.Settings.InfraredRoomSensitivity = InfraredSensitivity.Level.LOW;
-            else if (highsensradio.Checked) main.Settings.InfraredRoomSensitivity = InfraredSensitivity.Level.HIGH;
-            else if (mediumradio.Checked) main.Settings.InfraredRoomSensitivity = InfraredSensitivity.Level.MEDIUM;
-            else main.Settings.InfraredRoomSensitivity = InfraredSensitivity.Level.CUSTOM;
-            if (main.Settings.InfraredRoomSensitivity != InfraredSensitivity.Level.CUSTOM)
+            if (lowsensradio.Checked) main.Settings.InfraredRoomSensitivity = InfraredSensitivity.Level.Low;
+            else if (highsensradio.Checked) main.Settings.InfraredRoomSensitivity = InfraredSensitivity.Level.High;
+            else if (mediumradio.Checked) main.Settings.InfraredRoomSensitivity = InfraredSensitivity.Level.Middle;
+            else main.Settings.InfraredRoomSensitivity = InfraredSensitivity.Level.Custom;
+            if (main.Settings.InfraredRoomSensitivity != InfraredSensitivity.Level.Custom)
             {
                 int[] sens = InfraredSensitivity.GetValues(main.Settings.InfraredRoomSensitivity);
                 engine.Settings.Threshold = (float)sens[7] / 100;
@@ -258,7 +258,7 @@ namespace EyeRIS.Settings
         private void lowsensradio_Clicked(object sender, EventArgs e)
         {
             if (!lowsensradio.Checked) return;
-            int[] sens = InfraredSensitivity.GetValues(InfraredSensitivity.Level.LOW);
+            int[] sens = InfraredSensitivity.GetValues(InfraredSensitivity.Level.Low);
             if (sens != null && sens.Length > 7)
             {
                 engine.Threshold = (float)sens[7] / 100;
@@ -269,7 +269,7 @@ namespace EyeRIS.Settings
         private void highsensradio_Clicked(object sender, EventArgs e)
         {
             if (!highsensradio.Checked) return;
-            int[] sens = InfraredSensitivity.GetValues(InfraredSensitivity.Level.HIGH);
+            int[] sens = InfraredSensitivity.GetValues(InfraredSensitivity.Level.High);
             if(sens != null && sens.Length > 7)
             {
                 engine.Threshold = (float)sens[7] / 100;
@@ -280,7 +280,7 @@ namespace EyeRIS.Settings
         private void mediumradio_Click(object sender, EventArgs e)
         {
             if (!mediumradio.Checked) return;
-            int[] sens = InfraredSensitivity.GetValues(InfraredSensitivity.Level.MEDIUM);
+            int[] sens = InfraredSensitivity.GetValues(InfraredSensitivity.Level.Middle);
             if (sens != null && sens.Length > 7)
             {
                 engine.Threshold = (float)sens[7] / 100;

@@ -279,7 +279,7 @@ namespace EyeRIS.Toolbar
             {
                 if (Settings.InfraredRoomSensitivity == InfraredSensitivity.Level.Custom)
                 {
-                    var vals = InfraredSensitivity.GetValues(InfraredSensitivity.Level.VeryFinetuned);
+                    var vals = InfraredSensitivity.GetValues(InfraredSensitivity.Level.VeryHigh);
                     vals[0] = Engine.Settings.Exposure;
                     vals[1] = Engine.Settings.Brightness;
                     vals[3] = Engine.Settings.Contrast;

@@ -48,7 +48,7 @@ namespace Utils.Calibration
 
         public bool run()
         {
-            InfraredSensitivity.Level level = InfraredSensitivity.Level.HIGH;
+            InfraredSensitivity.Level level = InfraredSensitivity.Level.High;
             return run(ref level);
         }
 
@@ -89,25 +89,25 @@ namespace Utils.Calibration
                     if (i > 10 && disturbingBlobs > 0)
                     {
 
-                        if (newSens == InfraredSensitivity.Level.SENSITIVE)
+                        if (newSens == InfraredSensitivity.Level.Low)
                         {
                             if (ChangeSettings)
                             {
-                                SetSettings(InfraredSensitivity.Level.NORMAL);
+                                SetSettings(InfraredSensitivity.Level.Middle);
                             }
-                            newSens = InfraredSensitivity.Level.NORMAL;
+                            newSens = InfraredSensitivity.Level.Middle;
                             System.Threading.Thread.Sleep(300);
 
                         }
                         else if (i > 50 && disturbingBlobs > 0)
                         {
-                            if (newSens == InfraredSensitivity.Level.NORMAL)
+                            if (newSens == InfraredSensitivity.Level.Middle)
                             {
                                 if (ChangeSettings)
                                 {
-                                    SetSettings(InfraredSensitivity.Level.HIGH);
+                                    SetSettings(InfraredSensitivity.Level.High);
                                 }
-                                newSens = InfraredSensitivity.Level.HIGH;
+                                newSens = InfraredSensitivity.Level.High;
 
                             }
                             else if (i > 80)
@@ -163,7 +163,7 @@ namespace Utils.Calibration
         private void SetSettings(InfraredSensitivity.Level lev)
         {
 
-            if (lev != InfraredSensitivity.Level.CUSTOM)
+            if (lev != InfraredSensitivity.Level.Custom)
             {
                 int[] current = InfraredSensitivity.GetValues(lev);
                 Engine.Threshold = current[7] / 100.0f;

@@ -63,11 +63,11 @@ namespace Utils.Calibration
 
             Engine = engine;
 
-            MinGamma = Engine.Dev.GetPropertyValue(CNX.VideoDev.Enums.PropertyValue.GAMMA, CNX.VideoDev.Enums.PropertyType.MIN);
-            MaxGamma = Engine.Dev.GetPropertyValue(CNX.VideoDev.Enums.PropertyValue.GAMMA, CNX.VideoDev.Enums.PropertyType.MAX);
+            MinGamma = Engine.Dev.GetPropertyValue(CNX.VideoDev.Enums.PropertyValue.Gamma, CNX.VideoDev.Enums.PropertyType.MIN);
+            MaxGamma = Engine.Dev.GetPropertyValue(CNX.VideoDev.Enums.PropertyValue.Gamma, CNX.VideoDev.Enums.PropertyType.MAX);
 
-            MinBrightness = Engine.Dev.GetPropertyValue(CNX.VideoDev.Enums.PropertyValue.BRIGHTNESS, CNX.VideoDev.Enums.PropertyType.MIN);
-            MaxBrightness = Engine.Dev.GetPropertyValue(CNX.VideoDev.Enums.PropertyValue.BRIGHTNESS, CNX.VideoDev.Enums.PropertyType.MAX);
+            MinBrightness = Engine.Dev.GetPropertyValue(CNX.VideoDev.Enums.PropertyValue.Brightness, CNX.VideoDev.Enums.PropertyType.MIN);
+            MaxBrightness = Engine.Dev.GetPropertyValue(CNX.VideoDev.Enums.PropertyValue.Brightness, CNX.VideoDev.Enums.PropertyType.MAX);
 
             Rectangle r = new Rectangle(0, 0, 10, 10);
             Rects[0] = r;
@@ -79,7 +79,7 @@ namespace Utils.Calibration
 
             BackupVals = InfraredSensitivity.GetValues(Engine.Dev);
 
-            int[] Values = InfraredSensitivity.GetValues(InfraredSensitivity.Level.VTSteepest);
+            int[] Values = InfraredSensitivity.GetValues(InfraredSensitivity.Level.HighBrightness);
             Values[1] = (int)((MinBrightness + MaxBrightness)*(0.8d));
             Values[2] = (int)((MinGamma+MaxGamma) * (0.8d));
             InfraredSensitivity.SetValues(Engine.Dev, Values, true);
@@ -348,7 +348,7 @@ namespace Utils.Calibration
 
         private void UpdateBrightness(object sender, EventArgs e)
         {
-            int[] Values = InfraredSensitivity.GetValues(InfraredSensitivity.Level.VTSteepest);
+            int[] Values = InfraredSensitivity.GetValues(InfraredSensitivity.Level.HighBrightness);
             Values[1] = MinBrightness + (int)(Math.Abs(MaxBrightness - MinBrightness) * (BrightnessSlider.Value / 100.0d));
             Values[2] = MinGamma + (int)(Math.Abs(MaxGamma - MinGamma) * (BrightnessSlider.Value / 100.0d));
             InfraredSensitivity.SetValues(Engine.Dev, Values, true);

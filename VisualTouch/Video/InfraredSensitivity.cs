@@ -129,6 +129,6 @@ namespace VisualTouch.Video
 			return vals;
 		}
 
-		public enum Level : int {Low = 1, Middle = 2, High = 3, VeryHigh=4, Custom=5, HighBrightness=6, LOW = Low, SENSITIVE = Low, MEDIUM = Middle, Medium = Middle, NORMAL = Middle, HIGH = High, CUSTOM = Custom, VeryFinetuned = VeryHigh, VTSteepest = HighBrightness};
+		public enum Level : int {Low = 1, Middle = 2, High = 3, VeryHigh=4, Custom=5, HighBrightness=6};
 	}
 }

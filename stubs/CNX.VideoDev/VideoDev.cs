@@ -25,9 +25,7 @@ namespace CNX.VideoDev
             Backlight,
             Contrast,
             Highlight,
-            Gamma,
-            GAMMA = Gamma,
-            BRIGHTNESS = Brightness
+            Gamma
         }
 
         public enum PropertyType

@@ -19,7 +19,7 @@ namespace EyeRIS.Settings.SaveFile
         public float DoubleClickDelay = 1000;
         public bool AutoStart=true;
         public int DoubleClickTolerance = 10;
-        public VisualTouch.Video.InfraredSensitivity.Level InfraredRoomSensitivity = VisualTouch.Video.InfraredSensitivity.Level.Medium;
+        public VisualTouch.Video.InfraredSensitivity.Level InfraredRoomSensitivity = VisualTouch.Video.InfraredSensitivity.Level.Middle;
         public bool IsHybrid = true;
         public byte hPoints = 3, vPoints = 3;
         public bool IsSubstraction = true;      //default = true;
