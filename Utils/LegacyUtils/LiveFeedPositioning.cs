@@ -179,8 +179,8 @@ namespace Utils.Calibration
 
                 if (this.IsDown && CurrentRectIndex != -1)
                 {
-                    Rects[CurrentRectIndex].X = p.X - 5;
-                    Rects[CurrentRectIndex].Y = p.Y - 5;
+                    Rects[CurrentRectIndex].X = p.X - RectBuffer.Width / 2;
+                    Rects[CurrentRectIndex].Y = p.Y - RectBuffer.Width / 2;
                     Points[CurrentRectIndex].X = p.X;
                     Points[CurrentRectIndex].Y = p.Y;
                 }
